@@ -1,0 +1,37 @@
+namespace Levels.Utils {
+	using System;
+	using UnityEngine;
+	
+	public class ElementLayerChanger : MonoBehaviour {
+		
+		[SerializeField()]
+		private LayerMask EnableLayer;
+		
+		private Nullable<int> _originLayer;
+		
+		private int originLayer {
+			get {
+				if ((this._originLayer.HasValue == false)) {
+					this._originLayer = this.gameObject.layer;
+				}
+				return this._originLayer.Value;
+			}
+		}
+		
+		public void SetLayer(int lareyValue) {
+			GameObjectUtils.SetLayerRecursively(this.gameObject, lareyValue);
+		}
+		
+		public void DisableElement() {
+			this.SetLayer(Configs.LayerConfig.Instance.CameraIgnoreLayerIndex);
+		}
+		
+		public void EnableElement() {
+			this.SetLayer(Mathf.RoundToInt(Mathf.Log(this.EnableLayer.value, 2)));
+		}
+		
+		public void RestoreElement() {
+			this.SetLayer(this.originLayer);
+		}
+	}
+}
