@@ -2,7 +2,7 @@ namespace Levels.Utils {
 	using System;
 	using UnityEngine;
 	
-	public class ElementLayerChanger : MonoBehaviour {
+	public class ElementLayerChanger : MonoBehaviour, Triggers.ITrigerable {
 		
 		[SerializeField()]
 		private LayerMask EnableLayer;
@@ -32,6 +32,10 @@ namespace Levels.Utils {
 		
 		public void RestoreElement() {
 			this.SetLayer(this.originLayer);
+		}
+		
+		public void TriggerMe(Triggers.Trigger trigger) {
+			this.EnableElement();
 		}
 	}
 }

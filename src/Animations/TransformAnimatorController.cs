@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Animations
+{
+    public class TransformAnimatorController : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,7 @@
+public enum GameState
+{
+    MENU,
+    GAMEPLAY,
+    PAUSE,
+    PRE_GAME_OVER,
+}

@@ -1,0 +1,8 @@
+namespace Midi
+{
+    // MIDI note numbers.
+    public enum MIDINoteIndex
+    {
+        A4 = 69,
+    }
+}

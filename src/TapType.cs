@@ -1,0 +1,7 @@
+public enum TapType
+{
+    Early,
+    Good,
+    Perfect,
+    Late,
+}
