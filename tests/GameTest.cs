@@ -13,10 +13,20 @@ public abstract class GameTest : IDisposable
     {
         EngineLoop.Reset();
         GameController.Instance.ChangeGameState(GameState.MENU);
+        Utils.TimeController.instance.Play(0);
+        Utils.TimeController.instance.Pause();
+        Input.SetMouse(false, Vector3.zero);
+        EngineLoop.Step(0);
     }
 
     public virtual void Dispose()
     {
+        // leaving the level as the game does, so that nothing of it listens on
+        Levels.LevelBase level = UnityEngine.Object.FindObjectOfType<Levels.LevelBase>();
+        if (level != null)
+        {
+            level.NextLevel();
+        }
         EngineLoop.Reset();
     }
 
@@ -33,13 +43,20 @@ public abstract class GameTest : IDisposable
         }
     }
 
-    // Plays frames until the gameplay clock reaches the time.
+    // Plays frames until the gameplay clock reaches the time or the level ends.
     protected static void PlayUntil(float time)
     {
-        for (int i = 0; i < 60 * 60 && Now < time; i++)
+        for (int i = 0; i < 60 * 60 && Now < time && GameController.Instance.CurrentGameState != GameState.PRE_GAME_OVER; i++)
         {
             EngineLoop.Step(Frame);
         }
+    }
+
+    // Taps in the frame that reaches the time, within half a frame.
+    protected static void TapAt(float time)
+    {
+        PlayUntil(time - Frame * 1.5f);
+        Tap();
     }
 
     protected static void Tap()
