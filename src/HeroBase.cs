@@ -105,10 +105,6 @@ public class HeroBase : MonoBehaviour, IElement
     {
         currentTime = time;
         PathPart part = pathController.GetPathAtTime(time);
-        if (part == null)
-        {
-            return;
-        }
         if (part != currentPath)
         {
             currentPath = part;
@@ -116,7 +112,14 @@ public class HeroBase : MonoBehaviour, IElement
             {
                 onNewPath();
             }
-            part.OnStarted.Invoke();
+            if (part != null)
+            {
+                part.OnStarted.Invoke();
+            }
+        }
+        if (part == null)
+        {
+            return;
         }
         transform.position = part.GetPosition(transform.position, time);
         transform.LookAt(part.GetLookAtPos(time));

@@ -39,7 +39,7 @@ public class LevelTests : GameTest
             PlayUntil(9f);
             Assert.Equal(GameState.PRE_GAME_OVER, GameController.Instance.CurrentGameState);
             Assert.Equal(city.Parts, started);
-            Assert.Equal(5, newPaths);
+            Assert.Equal(6, newPaths);
             Assert.Equal(2f / 6, city.Settings.Progress, 3);
         }
         finally
