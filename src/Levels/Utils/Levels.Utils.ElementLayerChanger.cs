@@ -18,6 +18,10 @@ namespace Levels.Utils {
 			}
 		}
 		
+		private void Awake() {
+			this._originLayer = this.gameObject.layer;
+		}
+		
 		public void SetLayer(int lareyValue) {
 			GameObjectUtils.SetLayerRecursively(this.gameObject, lareyValue);
 		}
