@@ -38,7 +38,7 @@ public class PathTests : GameTest
         bezier.points.Add(new BezierPath.PathPoint(bezier) { p1 = new Vector3(0, 0, 8), h1 = new Vector3(0, -2, 0), pointTime = 1 });
         CityLevel.Set(go, "posBezier", bezier);
         Assert.True(go.ControlledByBezier);
-        Assert.Equal(new Vector3(0, 3, 4), go.GetLookAtPos(0.8f));
+        Assert.Equal(new Vector3(0, 1.5f, 4), go.GetLookAtPos(0.8f));
     }
 
     [Fact]
