@@ -33,18 +33,6 @@ namespace UnityEngine
             Send(live, "OnGUI");
         }
 
-        // The application going to or coming back from the background.
-        public static void ApplicationPause(bool paused)
-        {
-            foreach (Behaviour behaviour in Component.all.OfType<Behaviour>().ToArray())
-            {
-                if (behaviour.isActiveAndEnabled)
-                {
-                    Messages.Send(behaviour, "OnApplicationPause", paused);
-                }
-            }
-        }
-
         // Destroys every live object, as closing the scene does.
         public static void Reset()
         {

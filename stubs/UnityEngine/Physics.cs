@@ -43,8 +43,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point { get; internal set; }
-
-        public Collider collider { get; internal set; }
     }
 
     public struct Bounds
@@ -52,11 +50,6 @@ namespace UnityEngine
         public Vector3 min;
 
         public Vector3 max;
-
-        public Vector3 center
-        {
-            get { return (min + max) / 2; }
-        }
 
         public Vector3 size
         {
@@ -148,7 +141,7 @@ namespace UnityEngine
                 if (box.bounds.Enter(ray, out float distance) && distance <= maxDistance)
                 {
                     maxDistance = distance;
-                    hitInfo = new RaycastHit { point = ray.origin + ray.direction * distance, collider = box };
+                    hitInfo = new RaycastHit { point = ray.origin + ray.direction * distance };
                     hit = true;
                 }
             }
