@@ -64,7 +64,6 @@ namespace Levels
             Hero.transform.position = startPosition.HeroPos;
             startPosition.SetUpCamera();
             ScoreCounter.instance.ResetScore(pathController.PathTapCount);
-            paused = false;
             global::Utils.TimeController.instance.Play(startPosition.AudioTime);
             GameController.Instance.ChangeGameState(GameState.GAMEPLAY);
         }
