@@ -24,10 +24,7 @@ public class BezierPath : MonoBehaviour
 
     public Vector3 GetPositionByTime(float time)
     {
-        if (segmentPoints == null || segmentPoints.Length != Math.Max(0, points.Count - 1) * 4)
-        {
-            CalculatePoints();
-        }
+        CalculatePoints();
         if (points.Count == 0)
         {
             return Vector3.zero;

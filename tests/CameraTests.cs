@@ -27,6 +27,10 @@ public class CameraTests : GameTest
         PlayUntil(3);
         Near(new Vector3(0, 4.5f, 4), cam.position, 0.2f);
         Assert.True(Vector3.Angle(cam.forward, city.Hero.transform.position - cam.position) < 30);
+        city.Camera.BezierPathOffset = new Vector3(0, 7, -6);
+        city.Camera.GenerateBezierPath();
+        Steps(1);
+        Near(new Vector3(0, 7.5f, 4), cam.position, 0.2f);
         city.Camera.ResetElement();
         Near(new Vector3(0, 4, -6), cam.localPosition);
         Near(Vector3.forward, cam.localRotation * Vector3.forward);
@@ -95,6 +99,16 @@ public class CameraTests : GameTest
         target = city.Hero.transform.position + city.Hero.transform.rotation * (Quaternion.Euler(30, 0, 0) * new Vector3(0, 0, -10));
         Steps(60);
         Near(target, follow.transform.position, 0.5f);
+
+        // the distance slider held at its middle, then a press on "Cam 2"
+        Input.SetMouse(true, new Vector3(75, 40, 0));
+        Steps(1);
+        Assert.Equal(17.5f, follow.distance);
+        Input.SetMouse(false, Vector3.zero);
+        Steps(1);
+        Input.SetMouse(true, new Vector3(30, 100, 0));
+        Steps(2);
+        Assert.False(follow.camera1);
     }
 
     [Fact]

@@ -56,9 +56,9 @@ public class IndicatorTests : GameTest
         city.Indicators.EnableIndicatorsView();
         PlayUntil(1.7f);
         Assert.Equal(0, city.Indicators.pool.ReleasedItems.Single().TapIndex);
-        TapAt(2f);
+        CityLevel.Set(city.Queue, "Capacity", 2);
         Steps(1);
-        Assert.Equal(1, city.Indicators.pool.ReleasedItems.Single().TapIndex);
+        Assert.Equal(new[] { 0, 1 }, city.Indicators.pool.ReleasedItems.Select(i => i.TapIndex));
         city.Indicators.SetNextTapIndex(3);
         Assert.Empty(city.Indicators.pool.ReleasedItems);
         PlayUntil(4.5f);

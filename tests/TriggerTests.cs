@@ -31,7 +31,7 @@ public class TriggerTests : GameTest
     }
 
     [Fact]
-    public void RenderSettingsTrigger_AnimatesAmbientAndFogFromItsTimeAndRestoresThemOnReset()
+    public void RenderSettingsTrigger_AnimatesAmbientAndFogFromItsTimeOnFromTheLastTriggerAndRestoresThemOnReset()
     {
         RenderSettings.ambientLight = Color.black;
         RenderSettings.fogColor = Color.black;
@@ -43,6 +43,9 @@ public class TriggerTests : GameTest
         var fog = new RenderSettingsFogAnimation { UseAnimation = true, duration = 2, fogColor = Color.white, fogDensity = 0.5f };
         CityLevel.Set(trigger, "ambientAnimation", ambient);
         CityLevel.Set(trigger, "fogAnimation", fog);
+        RenderSettingsTrigger night = CityLevel.Add<RenderSettingsTrigger>(city.Level.transform, "Night");
+        night.TriggerTime = 4;
+        CityLevel.Set(night, "ambientAnimation", new RenderSettingsAmbientAnimation { UseAnimation = true, duration = 1, ambientLight = new Color(0, 0, 1) });
         PlayUntil(0.9f);
         Assert.Equal(Color.black, RenderSettings.ambientLight);
         PlayUntil(1.5f);
@@ -52,8 +55,12 @@ public class TriggerTests : GameTest
         Assert.Equal(Color.white, RenderSettings.ambientLight);
         Assert.Equal(Color.white, RenderSettings.fogColor);
         Assert.Equal(0.5f, RenderSettings.fogDensity, 3);
-        trigger.ResetElement();
+        PlayUntil(4.5f);
+        Assert.Equal(0.5f, RenderSettings.ambientLight.r, 1);
+        Assert.Equal(1, RenderSettings.ambientLight.b);
+        night.ResetElement();
         Assert.Equal(Color.black, RenderSettings.ambientLight);
+        trigger.ResetElement();
         Assert.Equal(0.1f, RenderSettings.fogDensity, 3);
         Assert.False(trigger.IsTriggered);
     }

@@ -20,6 +20,7 @@ public class UiTests : GameTest
         popup.QuestionText = CityLevel.Add<Text>(popup.transform, "Text");
         popup.buttonYes = new GameObject("Yes");
         popup.buttonNo = new GameObject("No");
+        UiAnimation other = CityLevel.Add<UiAnimation>(canvasObject.transform, "Other");
         canvasObject.AddComponent<PopupCanvasController>();
         canvasObject.SetActive(true);
         Steps(1);
@@ -42,6 +43,24 @@ public class UiTests : GameTest
         popup.NoClicked();
         Steps(20);
         Assert.Equal((1, 1), (yes, no));
+        Assert.False(canvas.enabled);
+
+        // the canvas is on exactly while a popup is on screen: shown twice, hidden while hidden, shown while fading out
+        popup.Show();
+        popup.Show();
+        popup.Hide();
+        Steps(20);
+        Assert.False(canvas.enabled);
+        other.Show();
+        popup.Hide();
+        Steps(20);
+        Assert.True(canvas.enabled);
+        other.Hide();
+        Steps(5);
+        other.Show();
+        Steps(20);
+        other.Hide();
+        Steps(20);
         Assert.False(canvas.enabled);
     }
 

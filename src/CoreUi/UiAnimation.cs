@@ -16,6 +16,8 @@ namespace CoreUi
 
         private bool shown;
 
+        private bool onScreen;
+
         private Tween fadeTween;
 
         private CanvasGroup canvasGroup
@@ -36,15 +38,24 @@ namespace CoreUi
         {
             shown = true;
             gameObject.SetActive(true);
-            OnShow.Invoke();
+            if (!onScreen)
+            {
+                onScreen = true;
+                OnShow.Invoke();
+            }
             Fade(1, null);
         }
 
         public void Hide()
         {
+            if (!shown)
+            {
+                return;
+            }
             shown = false;
             Fade(0, () =>
             {
+                onScreen = false;
                 gameObject.SetActive(false);
                 OnHideEnd.Invoke();
             });

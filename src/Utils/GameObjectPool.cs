@@ -15,7 +15,13 @@ namespace Utils.GameObjects
 
         private readonly List<T> freeItems = new List<T>();
 
-        public List<T> ReleasedItems { get; } = new List<T>();
+        private readonly List<T> releasedItems = new List<T>();
+
+        // A copy, so that items given back while it is walked leave no gaps.
+        public List<T> ReleasedItems
+        {
+            get { return new List<T>(releasedItems); }
+        }
 
         public void Init(Transform container)
         {
@@ -41,14 +47,14 @@ namespace Utils.GameObjects
                 item.transform.SetParent(container, !isUI);
             }
             item.returnToPool = Return;
-            ReleasedItems.Add(item);
+            releasedItems.Add(item);
             item.gameObject.SetActive(true);
             return item;
         }
 
         public void ClearPoolItems()
         {
-            foreach (T item in ReleasedItems.ToArray())
+            foreach (T item in ReleasedItems)
             {
                 item.ReturnObjectToPool();
             }
@@ -62,7 +68,7 @@ namespace Utils.GameObjects
 
         private void Return(GameObjectPoolItem item)
         {
-            if (ReleasedItems.Remove((T)item))
+            if (releasedItems.Remove((T)item))
             {
                 Add((T)item);
             }

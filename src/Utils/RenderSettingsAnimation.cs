@@ -4,7 +4,8 @@ using UnityEngine;
 
 namespace Utils.RenderSettingsUtils
 {
-    // Animates render settings from the values they had at the level's start toward targets.
+    // Animates render settings from the values they have when the animation starts toward targets;
+    // a reset restores the values they had at the level's start.
     [Serializable]
     public abstract class RenderSettingsAnimationBase
     {
@@ -16,12 +17,13 @@ namespace Utils.RenderSettingsUtils
 
         public void InitAnimation(LevelBase level)
         {
-            KeepStartValues();
+            KeepStartValues(true);
         }
 
         public void StartAnimation(float time)
         {
             startTime = time;
+            KeepStartValues(false);
         }
 
         public void UpdateAnimation(float time)
@@ -31,10 +33,12 @@ namespace Utils.RenderSettingsUtils
 
         public void ResetAnimation()
         {
-            Apply(0);
+            RestoreLevelStartValues();
         }
 
-        protected abstract void KeepStartValues();
+        protected abstract void KeepStartValues(bool levelStart);
+
+        protected abstract void RestoreLevelStartValues();
 
         protected abstract void Apply(float progress);
     }
@@ -46,9 +50,20 @@ namespace Utils.RenderSettingsUtils
 
         private Color startAmbientLight;
 
-        protected override void KeepStartValues()
+        private Color levelStartAmbientLight;
+
+        protected override void KeepStartValues(bool levelStart)
         {
             startAmbientLight = RenderSettings.ambientLight;
+            if (levelStart)
+            {
+                levelStartAmbientLight = startAmbientLight;
+            }
+        }
+
+        protected override void RestoreLevelStartValues()
+        {
+            RenderSettings.ambientLight = levelStartAmbientLight;
         }
 
         protected override void Apply(float progress)
@@ -68,10 +83,25 @@ namespace Utils.RenderSettingsUtils
 
         private float startFogDensity;
 
-        protected override void KeepStartValues()
+        private Color levelStartFogColor;
+
+        private float levelStartFogDensity;
+
+        protected override void KeepStartValues(bool levelStart)
         {
             startFogColor = RenderSettings.fogColor;
             startFogDensity = RenderSettings.fogDensity;
+            if (levelStart)
+            {
+                levelStartFogColor = startFogColor;
+                levelStartFogDensity = startFogDensity;
+            }
+        }
+
+        protected override void RestoreLevelStartValues()
+        {
+            RenderSettings.fogColor = levelStartFogColor;
+            RenderSettings.fogDensity = levelStartFogDensity;
         }
 
         protected override void Apply(float progress)

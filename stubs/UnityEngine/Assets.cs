@@ -78,12 +78,18 @@ namespace UnityEngine
         public static float fogDensity { get; set; }
     }
 
-    // Immediate-mode GUI: nothing is dragged or typed here, so each control returns the value it is given.
+    // Immediate-mode GUI without a screen: the controls read Input and take Input.mousePosition in GUI
+    // coordinates (from the top left). Nothing is drawn or typed: a text field returns the text it is given.
     public static class GUI
     {
+        // While the button is held inside it, x from its left to its right edge maps onto leftValue..rightValue.
         public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue)
         {
-            return value;
+            if (!Input.GetMouseButton(0) || !Inside(position))
+            {
+                return value;
+            }
+            return Mathf.Lerp(leftValue, rightValue, (Input.mousePosition.x - position.x) / position.width);
         }
 
         public static string TextField(Rect position, string text)
@@ -91,9 +97,17 @@ namespace UnityEngine
             return text;
         }
 
+        // Flips on a press inside it.
         public static bool Toggle(Rect position, bool value, string text)
         {
-            return value;
+            return Input.GetMouseButtonDown(0) && Inside(position) ? !value : value;
+        }
+
+        private static bool Inside(Rect position)
+        {
+            Vector3 mouse = Input.mousePosition;
+            return mouse.x >= position.x && mouse.x <= position.x + position.width
+                && mouse.y >= position.y && mouse.y <= position.y + position.height;
         }
     }
 
