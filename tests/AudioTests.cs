@@ -105,6 +105,11 @@ public class AudioTests : GameTest
         PlayUntil(4);
         float latency = AudioCalibration.RealTimeLatency;
         Assert.True(latency > 0);
+        // a track that starts in a frame where Update has just read the last one's position
+        city.Soundtrack.updateSynchro = true;
+        city.Soundtrack.PlaySoundtrack(1, Now);
+        PlayUntil(6);
+        Assert.True(AudioCalibration.RealTimeLatency > 0);
         AudioCalibration.Instance.StopRealTimeCalibration();
         Assert.Equal(0, AudioCalibration.RealTimeLatency);
         Steps(60);

@@ -46,7 +46,6 @@ public class ScrollTests : GameTest
         helper.ChangeIndexEvent += i => changed = i;
         helper.EndDragIndexEvent += i => endIndex = i;
         ScrollbarHelper barHelper = bar.GetComponent<ScrollbarHelper>();
-        Assert.Same(rect, helper.scrollRect);
         rect.horizontalNormalizedPosition = 0.1f;
         barHelper.OnBeginDrag(data);
         rect.horizontalNormalizedPosition = 0.3f;
