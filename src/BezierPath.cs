@@ -7,24 +7,14 @@ public class BezierPath : MonoBehaviour
 {
     public List<PathPoint> points;
 
-    private Vector3[] segmentPoints;
-
-    // Rebuilds the segments' control points from the points.
+    // GameOverStars calls this after it sets the points; positions are taken from the current points,
+    // so nothing is kept that would need rebuilding.
     public void CalculatePoints()
     {
-        segmentPoints = new Vector3[Math.Max(0, points.Count - 1) * 4];
-        for (int i = 0; i < points.Count - 1; i++)
-        {
-            segmentPoints[i * 4] = points[i].p1;
-            segmentPoints[i * 4 + 1] = points[i].p1 + points[i].h1;
-            segmentPoints[i * 4 + 2] = points[i + 1].p1 - points[i + 1].h1;
-            segmentPoints[i * 4 + 3] = points[i + 1].p1;
-        }
     }
 
     public Vector3 GetPositionByTime(float time)
     {
-        CalculatePoints();
         if (points.Count == 0)
         {
             return Vector3.zero;
@@ -39,8 +29,9 @@ public class BezierPath : MonoBehaviour
             {
                 float t = (time - points[i].pointTime) / (points[i + 1].pointTime - points[i].pointTime);
                 float u = 1 - t;
-                return segmentPoints[i * 4] * (u * u * u) + segmentPoints[i * 4 + 1] * (3 * u * u * t)
-                    + segmentPoints[i * 4 + 2] * (3 * u * t * t) + segmentPoints[i * 4 + 3] * (t * t * t);
+                PathPoint from = points[i], to = points[i + 1];
+                return from.p1 * (u * u * u) + (from.p1 + from.h1) * (3 * u * u * t)
+                    + (to.p1 - to.h1) * (3 * u * t * t) + to.p1 * (t * t * t);
             }
         }
         return points[points.Count - 1].p1;
