@@ -24,8 +24,11 @@ public static class Program
         }
 
         float Now() => Utils.TimeController.instance.GamePlayTime;
-        HeroBase.onNewPath += () => Print(city.Hero.GetCorrectPath() == null ? "hero leaves the path"
-            : $"path part {city.Hero.GetCorrectPath().name}, hero at {city.Hero.transform.position}");
+        HeroBase.onNewPath += () =>
+        {
+            PathPart part = city.Hero.GetCorrectPath();
+            Print(part == null ? "hero leaves the path" : $"path part {part.name}, hero at {city.Hero.transform.position}");
+        };
         ScoreCounter.instance.OnTapEvent += (type, index) => Print($"tap {index}: {type}, score {ScoreCounter.instance.Score}");
         GameController.Instance.OnGameStateChangedEvent += (state, a) => Print($"state {state}");
         void Print(string line) => Console.WriteLine($"{Now(),6:F2}s  {line}");
