@@ -32,6 +32,9 @@ namespace DG.Tweening
 
         private TweenCallback onComplete;
 
+        // As coroutines here, a tween first moves in the frame after the one that made it.
+        internal readonly int startFrame = Time.frameCount;
+
         internal Tween(float duration, Action<float> apply)
         {
             this.duration = duration;
@@ -110,7 +113,10 @@ namespace DG.Tweening
         {
             foreach (Tween tween in DOTween.tweens.ToArray())
             {
-                tween.Advance(Time.deltaTime);
+                if (tween.startFrame != Time.frameCount)
+                {
+                    tween.Advance(Time.deltaTime);
+                }
             }
         }
     }
