@@ -61,6 +61,29 @@ public class AudioTests : GameTest
     }
 
     [Fact]
+    public void Soundtrack_TheLevelsEndStopsTheWaitForTheNextTrackAndTheRestoreAfterTurbo()
+    {
+        CityLevel city = CityLevel.Build();
+        PlayUntil(0.5f);
+        GameController.Instance.ChangeGameState(GameState.PRE_GAME_OVER);
+        Utils.TimeController.instance.Play(2);
+        Steps(2);
+        Assert.Equal(0, Position(city.Soundtrack.audioMusicIDList[1]));
+        EngineLoop.Reset();
+        GameController.Instance.ChangeGameState(GameState.MENU);
+
+        city = CityLevel.Build();
+        city.Soundtrack.VolumeFadeOutDuration = 0.5f;
+        PlayUntil(7.5f);
+        city.Turbo.StartTurbo();
+        PlayUntil(7.9f);
+        city.Turbo.ForceTurboStop();
+        PlayUntil(8.5f);
+        Steps(60);
+        Assert.Equal(0, city.Soundtrack.Volume);
+    }
+
+    [Fact]
     public void Soundtrack_PercentIsBoundedByTheTrackAndItsOffset()
     {
         CityLevel city = CityLevel.Build();

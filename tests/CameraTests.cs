@@ -115,6 +115,8 @@ public class CameraTests : GameTest
     public void Job15_StaticCamera_MakesATriggerPerPartThatTurnsAndScalesTheCameraAtItsTime()
     {
         CityLevel city = CityLevel.Build();
+        // a yaw that reads a hair under a right angle
+        city.Parts[2].transform.rotation = Quaternion.Euler(0, 89.99f, 0);
         var controller = CityLevel.Add<StaticCameraController>(city.Level.transform, "StaticCamera");
         controller.staticCameraParent = controller.transform;
         controller.GenerateStaticCameraTriggers();
@@ -146,8 +148,9 @@ public class CameraTests : GameTest
         controller.staticCameraParent = controller.transform;
         controller.randomizeScale = true;
         controller.GenerateStaticCameraTriggers();
-        CameraElementTrigger joined = controller.GetComponentsInChildren<CameraElementTrigger>()[0];
-        Assert.InRange(joined.scale.x, 0.5f, 7f);
-        Assert.Equal(1.4f, joined.scaleDuration);
+        CameraElementTrigger[] joined = controller.GetComponentsInChildren<CameraElementTrigger>();
+        Assert.Equal(new[] { 2.25f, 5.25f }, joined.Select(t => t.TriggerTime));
+        Assert.InRange(joined[0].scale.x, 0.5f, 0.7f);
+        Assert.Equal(1.4f, joined[0].scaleDuration);
     }
 }

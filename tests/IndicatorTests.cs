@@ -46,6 +46,16 @@ public class IndicatorTests : GameTest
         }
 
     [Fact]
+    public void Indicators_APartWithoutAHintSpriteGetsNoIndicatorAndLeavesTheQueuesRoom()
+    {
+        CityLevel city = CityLevel.Build();
+        CityLevel.Set(city.Queue, "Capacity", 1);
+        CityLevel.Set(city.Parts[0], "_hintSprite", null);
+        PlayUntil(1.6f);
+        Assert.Equal(1, city.Indicators.pool.ReleasedItems.Single().TapIndex);
+    }
+
+    [Fact]
     public void Indicators_WaitForRoomInTheQueue_TheViewAndTheNextTapIndexGateThem()
     {
         CityLevel city = CityLevel.Build();

@@ -24,6 +24,7 @@ public class PathTests : GameTest
         Assert.Equal(city.Parts[1].EndPosition, city.Parts[1].GetLookAtPos(2.1f));
         Assert.Equal(city.Parts[3].StartPosition, city.Parts[3].EndPosition);
         Assert.Equal(0, city.Parts[3].Distance);
+        Assert.Equal(new Vector3(0, 0.5f, 0), city.Parts[3].EndPositionLocal);
         Assert.Equal(new Vector3(0, 0.25f, 4), go.GetPosition(go.StartPosition, 1));
 
         CityLevel.Set(go, "UseRaycastToCheckGround", true);

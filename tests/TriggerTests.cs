@@ -7,14 +7,25 @@ using Xunit;
 
 public class TriggerTests : GameTest
 {
+    private class Trigerable : MonoBehaviour, ITrigerable
+    {
+        public int calls;
+
+        public void TriggerMe(Trigger trigger)
+        {
+            calls++;
+        }
+    }
+
     [Fact]
     public void Job16_Trigger_EnteredByTheHeroShowsItsElementsFiresItsEventAndDisablesItself()
     {
         CityLevel city = CityLevel.Build();
-        ElementLayerChanger element = CityLevel.Add<ElementLayerChanger>(city.Level.transform, "Billboard");
+        Trigerable counter = CityLevel.Add<Trigerable>(city.Level.transform, "Billboards");
+        ElementLayerChanger element = CityLevel.Add<ElementLayerChanger>(counter.transform, "Billboard");
         CityLevel.Set(element, "EnableLayer", (LayerMask)(1 << 5));
         Trigger trigger = CityLevel.Add<Trigger>(city.Level.transform, "Trigger", new Vector3(0, 0.5f, 4));
-        trigger.TrigerableContainer = element.gameObject;
+        trigger.TrigerableContainer = counter.gameObject;
         int fired = 0;
         trigger.Event.AddListener(() => fired++);
         PlayUntil(0.5f);
@@ -22,6 +33,7 @@ public class TriggerTests : GameTest
         Assert.Equal(0, element.gameObject.layer);
         PlayUntil(1.5f);
         Assert.Equal(5, element.gameObject.layer);
+        Assert.Equal(1, counter.calls);
         Assert.False(trigger.Enabled);
         city.Hero.transform.position = Vector3.zero;
         Steps(1);

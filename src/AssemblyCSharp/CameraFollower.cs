@@ -83,6 +83,7 @@ namespace AssemblyCSharp
                 if (bezierPath == null)
                 {
                     transform.position = Vector3.Lerp(transform.position, Target.position + OffsetPos, Time.deltaTime * Speed);
+                    tmpRot = cam.transform.rotation;
                     cam.transform.LookAt(Target);
                     cam.transform.rotation = Quaternion.Lerp(tmpRot, cam.transform.rotation, Time.deltaTime * rotSpeed);
                 }
@@ -125,7 +126,7 @@ namespace AssemblyCSharp
             if (bezierPath != null)
             {
                 Vector3 tmpPos = bezierPath.points[0].p1;
-                Quaternion tmp = Quaternion.LookRotation(Target.position - cam.transform.position);
+                Quaternion tmp = Quaternion.LookRotation(Target.position - tmpPos);
                 cam.transform.rotation = tmp;
                 cam.transform.position = tmpPos;
             }

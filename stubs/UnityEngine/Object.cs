@@ -402,6 +402,11 @@ namespace UnityEngine
             coroutines.RemoveAll(c => c.methodName == methodName);
         }
 
+        public void StopCoroutine(Coroutine routine)
+        {
+            coroutines.Remove(routine);
+        }
+
         public void StopAllCoroutines()
         {
             coroutines.Clear();

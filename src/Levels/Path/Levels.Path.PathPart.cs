@@ -169,7 +169,7 @@ namespace Levels.Path {
 		public Vector3 EndPositionLocal {
 			get {
 				if (PathTypeUtils.IsNotMovingPath(this.pathType)) {
-					return this.StartPosition;
+					return this.transform.InverseTransformPoint(this.StartPosition);
 				}
 				return this.EndPos.localPosition;
 			}

@@ -126,7 +126,7 @@ namespace Levels.Utils {
 						duration = (((float)(note.beatEndPosition) * beatLength) - startTime);
 						this.effectNotes[note.channel].Add(new Levels.Utils.LevelEffectsMidiReader.EffectNote {
 							startTime = (startTime + this.timeOffset),
-							duration = (duration + this.timeOffset),
+							duration = duration,
 							note = note.note,
 						});
 					}
