@@ -29,7 +29,7 @@ namespace Midi {
 		public MidiTrack[] Read(TextAsset txtAsset) {
 			List<Midi.MidiTrack> retValue = new List<Midi.MidiTrack>();
 			using (var sr = new System.IO.StreamReader(new MemoryStream(txtAsset.bytes))) {
-				int beatPosition = 0;
+				int ticksPerBeat = 0;
 				bool trackOpened = false;
 				while ((!sr.EndOfStream)) {
 					string line = sr.ReadLine();
@@ -38,7 +38,7 @@ namespace Midi {
 					if ((parts.Length > 0)) {
 						if ((trackOpened == false)) {
 							if ((parts[0] == MFILE)) {
-								beatPosition = int.Parse(parts[3]);
+								ticksPerBeat = int.Parse(parts[3]);
 							}
 							else {
 								if (line.Contains(TRKNAME)) {
@@ -47,7 +47,7 @@ namespace Midi {
 									if ((parts.Length >= 4)) {
 										trackName = parts[3].Replace("\"", string.Empty);
 									}
-									retValue.Add(new Midi.MidiTrack(trackName, beatPosition));
+									retValue.Add(new Midi.MidiTrack(trackName, ticksPerBeat));
 									trackIndex = (retValue.Count - 1);
 									retValue[trackIndex].OpenTrack();
 								}
@@ -57,7 +57,7 @@ namespace Midi {
 							if (line.Contains(ONVAL)) {
 								Midi.MidiNote note = new Midi.MidiNote();
 								note.position = double.Parse(parts[0]);
-								note.beatPosition = (note.position / beatPosition);
+								note.beatPosition = (note.position / ticksPerBeat);
 								for (int i = 1; (i < parts.Length); i = (i + 1)) {
 									if (parts[i].Contains(NOTEVAL)) {
 										note.note = ((Midi.MIDINoteIndex)(int.Parse(parts[i].Replace(NOTEVAL, string.Empty))));
@@ -91,7 +91,7 @@ namespace Midi {
 									}
 									if (currentNotes.ContainsKey(noteIndex)) {
 										currentNotes[noteIndex].endPosition = double.Parse(parts[0]);
-										currentNotes[noteIndex].beatEndPosition = (currentNotes[noteIndex].endPosition / beatPosition);
+										currentNotes[noteIndex].beatEndPosition = (currentNotes[noteIndex].endPosition / ticksPerBeat);
 										currentNotes.Remove(noteIndex);
 									}
 								}

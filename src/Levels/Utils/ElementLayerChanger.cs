@@ -22,8 +22,8 @@ namespace Levels.Utils {
 			this._originLayer = this.gameObject.layer;
 		}
 		
-		public void SetLayer(int lareyValue) {
-			GameObjectUtils.SetLayerRecursively(this.gameObject, lareyValue);
+		public void SetLayer(int layerValue) {
+			GameObjectUtils.SetLayerRecursively(this.gameObject, layerValue);
 		}
 		
 		public void DisableElement() {
