@@ -126,8 +126,7 @@ namespace AssemblyCSharp
             if (bezierPath != null)
             {
                 Vector3 tmpPos = bezierPath.points[0].p1;
-                Quaternion tmp = Quaternion.LookRotation(Target.position - tmpPos);
-                cam.transform.rotation = tmp;
+                cam.transform.rotation = Quaternion.LookRotation(Target.position - tmpPos);
                 cam.transform.position = tmpPos;
             }
         }

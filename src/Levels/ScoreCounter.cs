@@ -52,7 +52,7 @@ namespace Levels {
 		
 		public void LevelFinished(Levels.LevelSettings levelSettings) {
 			this.LevelCompleted = true;
-			levelSettings.Progress = ((float)(this._score) / (float)(this._maxScore));
+			levelSettings.Progress = ((float)(this._score) / this._maxScore);
 		}
 		
 		public int Score {

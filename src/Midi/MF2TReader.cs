@@ -115,8 +115,7 @@ namespace Midi {
 		}
 		
 		public MidiTrack[] Read(string path) {
-			TextAsset txtAsset = Resources.Load<TextAsset>(path);
-			return this.Read(txtAsset);
+			return this.Read(Resources.Load<TextAsset>(path));
 		}
 	}
 }
